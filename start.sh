@@ -14,7 +14,7 @@ run=$(mktemp -d)
 trap 'kill $(jobs -p) 2>/dev/null; wait; rm -rf "$run"' EXIT
 trap 'exit 0' INT TERM
 python3 "$here/stubs/sqlserver/tds_server.py" --port 14330 --seed "$here/stubs/sqlserver/seed.sql" &
-MONO_IOMAP=all fastcgi-mono-server4 --applications=/:"$web" --socket=unix:"$run/fcgi.sock" >"$run/fastcgi.log" 2>&1 &
+fastcgi-mono-server4 --applications=/:"$web" --socket=unix:"$run/fcgi.sock" >"$run/fastcgi.log" 2>&1 &
 cat > "$run/nginx.conf" <<CONF
 $( [ "$(id -u)" = 0 ] && echo 'user root;' )
 worker_processes 1;

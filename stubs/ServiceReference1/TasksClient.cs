@@ -220,7 +220,7 @@ namespace ServiceReference1
                 }
                 DataTable _Orders = _Database.Tables[OrdersTable];
                 long _OrderNo = _Orders.Rows.Cast<DataRow>().Select(row => (long)row["Order_No"]).DefaultIfEmpty(0).Max() + 1;
-                long _FishNo = _Orders.Rows.Cast<DataRow>().Count(row => (string)row["OrderDate"] == order.orderDate) + 1;
+                long _FishNo = _Orders.Rows.Cast<DataRow>().Count(row => row["OrderDate"].ToString() == (order.orderDate ?? "")) + 1;
                 if (order.isEdit)
                 {
                     DataRow _Old = _Orders.Rows.Cast<DataRow>().FirstOrDefault(row => (long)row["Order_No"] == order.factor_No);
