@@ -165,12 +165,11 @@ namespace ServiceReference1
         {
             foreach (clsColumnTotalOperation _Total in totals ?? new List<clsColumnTotalOperation>())
             {
-                List<decimal> _Values = _Total._ColumnName == "*" ? rows.Select(row => 0m).ToList()
-                    : table.Columns.Contains(_Total._ColumnName) ? rows.Where(row => !(row[_Total._ColumnName] is DBNull)).Select(row => _Total._ColumnTotalOperation == EnColumnTotalOperation.Count ? 0m : Convert.ToDecimal(row[_Total._ColumnName], CultureInfo.InvariantCulture)).ToList()
-                    : null;
-                if (_Values == null)
+                if (_Total._ColumnName != "*" && !table.Columns.Contains(_Total._ColumnName))
                     continue;
-                decimal _Value = _Total._ColumnTotalOperation == EnColumnTotalOperation.Count ? _Values.Count : _Total._ColumnTotalOperation == EnColumnTotalOperation.Sum ? _Values.Sum() : _Values.DefaultIfEmpty(0m).Average();
+                List<object> _Cells = rows.Select(row => _Total._ColumnName == "*" ? 0m : row[_Total._ColumnName]).Where(cell => !(cell is DBNull)).ToList();
+                List<decimal> _Values = _Total._ColumnTotalOperation == EnColumnTotalOperation.Count ? null : _Cells.Select(cell => Convert.ToDecimal(cell, CultureInfo.InvariantCulture)).ToList();
+                decimal _Value = _Values == null ? _Cells.Count : _Total._ColumnTotalOperation == EnColumnTotalOperation.Sum ? _Values.Sum() : _Values.DefaultIfEmpty(0m).Average();
                 _Total._Value = _Value.ToString(CultureInfo.InvariantCulture);
             }
             DataTable _Page = table.Clone();
