@@ -1197,7 +1197,9 @@ public class ReportingWebService : System.Web.Services.WebService
         if (CheckDataMapLoaded())
         {
             localhost.SyncReport _SyncReport = GetSyncRport(CustomerBranchID, ReportID);
-            if (_SyncReport.TypeConnect == 0)
+            if (_SyncReport == null)
+                _ViewResult = new ViewResult { Result = false, ListMessage = new List<ViewMessage> { new ViewMessage { Message = "گزارش در نقشه داده یافت نشد", ExpMessage = ReportID.ToString() } } };
+            else if (_SyncReport.TypeConnect == 0)
                 _ViewResult = GetResultSqlConnection(_SyncReport, CustomerBranchID, FiscalYear, Year, _SyncReport.ReportCode, PageSize, PageIndex, SearchFields, Orderbys);
             else
                 _ViewResult = ReportMarketerFennotro(FiscalYear, _SyncReport.ReportCode, _ArrSearchField, _ArrOrderby, PageSize, PageIndex, _ArrColumnTotalOperation);
@@ -1255,7 +1257,9 @@ public class ReportingWebService : System.Web.Services.WebService
         if (CheckDataMapLoaded())
         {
             localhost.SyncReport _SyncReport = GetSyncRport(CustomerBranchID, ReportID);
-            if (_SyncReport.TypeConnect == 0)
+            if (_SyncReport == null)
+                _ViewResult = new ViewResult { Result = false, ListMessage = new List<ViewMessage> { new ViewMessage { Message = "گزارش در نقشه داده یافت نشد", ExpMessage = ReportID.ToString() } } };
+            else if (_SyncReport.TypeConnect == 0)
                 _ViewResult = GetResultSqlConnection(_SyncReport, CustomerBranchID, FiscalYear, Year, _SyncReport.ReportCode, PageSize, PageIndex, SearchFields, Orderbys);
             else
                 _ViewResult = ReportAssistantRestaurant(FiscalYear, _SyncReport.ReportCode, _ArrSearchField, _ArrOrderby, PageSize, PageIndex, _ArrColumnTotalOperation, IMEI);
@@ -1314,7 +1318,9 @@ public class ReportingWebService : System.Web.Services.WebService
         if (CheckDataMapLoaded())
         {
             localhost.SyncReport _SyncReport = GetSyncRport(CustomerBranchID, ReportID);
-            if (_SyncReport.TypeConnect == 0)
+            if (_SyncReport == null)
+                _ViewResult = new ViewResult { Result = false, ListMessage = new List<ViewMessage> { new ViewMessage { Message = "گزارش در نقشه داده یافت نشد", ExpMessage = ReportID.ToString() } } };
+            else if (_SyncReport.TypeConnect == 0)
                 _ViewResult = GetResultSqlConnection(_SyncReport, CustomerBranchID, FiscalYear, Year, _SyncReport.ReportCode, PageSize, PageIndex, SearchFields, Orderbys);
             else
                 _ViewResult = ReportAssistantSale(FiscalYear, _SyncReport.ReportCode, _ArrSearchField, _ArrOrderby, PageSize, PageIndex, _ArrColumnTotalOperation, IMEI);
@@ -2624,7 +2630,7 @@ public class ReportingWebService : System.Web.Services.WebService
             {
                 foreach (ServiceReference1.clsColumnTotalOperation _clsColumnTotalOperation in _ArrColumnTotalOperation)
                 {
-                    _ListResultColumnSum.Add(new ResultColumnSum { ColumnName = _clsColumnTotalOperation._AsName, Value = _clsColumnTotalOperation._Value == null ? "100" : _clsColumnTotalOperation._Value });
+                    _ListResultColumnSum.Add(new ResultColumnSum { ColumnName = _clsColumnTotalOperation._AsName, Value = _clsColumnTotalOperation._Value == null ? "0" : _clsColumnTotalOperation._Value });
                 }
             }
             objViewResult = new ViewResult { Result = true, ListMessage = _ListMessage, Data = dtResult, DataSum = _ListResultColumnSum };
@@ -2672,12 +2678,15 @@ public class ReportingWebService : System.Web.Services.WebService
             {
                 msg.Add(new ViewMessage { ExpMessage = _ViewDashboardMessage.ExpMessagek__BackingField, Message = _ViewDashboardMessage.Messagek__BackingField });
             }
-            msg.Add(new ViewMessage { ExpMessage = "PayID", Message = pay.PayID.ToString() });
-            msg.Add(new ViewMessage { ExpMessage = "CustomerCode", Message = pay.CustomerCode });
-            msg.Add(new ViewMessage { ExpMessage = "MarketerCode", Message = MarketerCode });
-            msg.Add(new ViewMessage { ExpMessage = "DateReg", Message = pay.DateReg });
-            msg.Add(new ViewMessage { ExpMessage = "Price", Message = pay.Price.ToString() });
-            msg.Add(new ViewMessage { ExpMessage = "Description", Message = pay.Description.ToString() });
+            if (pay != null)
+            {
+                msg.Add(new ViewMessage { ExpMessage = "PayID", Message = pay.PayID.ToString() });
+                msg.Add(new ViewMessage { ExpMessage = "CustomerCode", Message = pay.CustomerCode });
+                msg.Add(new ViewMessage { ExpMessage = "MarketerCode", Message = MarketerCode });
+                msg.Add(new ViewMessage { ExpMessage = "DateReg", Message = pay.DateReg });
+                msg.Add(new ViewMessage { ExpMessage = "Price", Message = pay.Price.ToString() });
+                msg.Add(new ViewMessage { ExpMessage = "Description", Message = pay.Description });
+            }
 
             _ViewResult = new ViewResult { Result = _clsOrderOut.Saved, ListMessage = msg, Number = _clsOrderOut.Order_No };
         }
@@ -2789,7 +2798,7 @@ public class ReportingWebService : System.Web.Services.WebService
         if (_SyncCustomerBranch.Connection.ServerVersion == "SQL Server 2000")
         {
             string _OrderbyAsc = _Orderby;
-            string _OrderbyDesc = _Orderby.ToLower().Replace("asc", "DESC").Replace("desc", "ASC");
+            string _OrderbyDesc = Regex.Replace(_Orderby, @"(?<=\s)(ASC|DESC)\b", m => m.Value.ToUpper() == "ASC" ? "DESC" : "ASC", RegexOptions.IgnoreCase);
             _PagedQuery = "SELECT * FROM  (SELECT TOP " + PageSize + " * FROM   (SELECT TOP " + (PageIndex * PageSize) + " * FROM (" + _Query + ") AS TBLInner " + (_Where.Length > 0 ? " WHERE " + _Where : "") + " ORDER BY " + _OrderbyAsc + ") AS T1  ORDER BY " + _OrderbyDesc + ") AS T2  ORDER BY " + _OrderbyAsc;
         }
         else

@@ -80,6 +80,7 @@ namespace ReportingWebService.Tests
         [Theory]
         [InlineData(SaleInvoiceReport, "CustomerName", "ID", 2)]
         [InlineData(CustomerBalanceReport, "Name", "Code", 1)]
+        [InlineData(SaleInvoiceReport, "CustomerName", "Description", 1)]
         public void Sql2000BranchAnswersTheSameRowsAsTheCurrentBranch(string report, string column, string key, int pageIndex)
         {
             string search = Field(column, 2, 2, "Sara Shop", "Dara Store");

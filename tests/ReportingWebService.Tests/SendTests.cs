@@ -60,7 +60,8 @@ namespace ReportingWebService.Tests
         public void SendPayAndChequeMarketerFennotroShowInSyncMarketerVoucher()
         {
             string year = E("FiscalYearID", "fy-marketer-documents");
-            Assert.True(_Service.Call("SendPayMarketerFennotro", year + E("MarketerCode", 9) + "<pay>" + Pay(Guid.Empty.ToString()) + "</pay>").Result());
+            XElement pay = _Service.Call("SendPayMarketerFennotro", year + E("MarketerCode", 9) + "<pay>" + Pay(Guid.Empty.ToString()).Replace(E("Description", "pay"), "") + "</pay>");
+            Assert.True(pay.Result(), pay.Messages());
             Assert.True(_Service.Call("SendChequeMarketerFennotro", year + E("MarketerCode", 9) + "<cheque>" + Cheque(Guid.Empty.ToString()) + "</cheque>").Result());
 
             XElement all = _Service.Call("SyncMarketerVoucherTest", E("FiscalYear", "fy-marketer-documents") + E("MarketerCode", 9) + E("PageSize", 10) + E("PageIndex", 1));
