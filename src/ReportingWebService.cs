@@ -1198,7 +1198,7 @@ public class ReportingWebService : System.Web.Services.WebService
         {
             localhost.SyncReport _SyncReport = GetSyncRport(CustomerBranchID, ReportID);
             if (_SyncReport == null)
-                _ViewResult = new ViewResult { Result = false, ListMessage = new List<ViewMessage> { new ViewMessage { Message = "گزارش در نقشه داده یافت نشد", ExpMessage = ReportID.ToString() } } };
+                _ViewResult = ReportNotFoundResult(ReportID);
             else if (_SyncReport.TypeConnect == 0)
                 _ViewResult = GetResultSqlConnection(_SyncReport, CustomerBranchID, FiscalYear, Year, _SyncReport.ReportCode, PageSize, PageIndex, SearchFields, Orderbys);
             else
@@ -1258,7 +1258,7 @@ public class ReportingWebService : System.Web.Services.WebService
         {
             localhost.SyncReport _SyncReport = GetSyncRport(CustomerBranchID, ReportID);
             if (_SyncReport == null)
-                _ViewResult = new ViewResult { Result = false, ListMessage = new List<ViewMessage> { new ViewMessage { Message = "گزارش در نقشه داده یافت نشد", ExpMessage = ReportID.ToString() } } };
+                _ViewResult = ReportNotFoundResult(ReportID);
             else if (_SyncReport.TypeConnect == 0)
                 _ViewResult = GetResultSqlConnection(_SyncReport, CustomerBranchID, FiscalYear, Year, _SyncReport.ReportCode, PageSize, PageIndex, SearchFields, Orderbys);
             else
@@ -1319,7 +1319,7 @@ public class ReportingWebService : System.Web.Services.WebService
         {
             localhost.SyncReport _SyncReport = GetSyncRport(CustomerBranchID, ReportID);
             if (_SyncReport == null)
-                _ViewResult = new ViewResult { Result = false, ListMessage = new List<ViewMessage> { new ViewMessage { Message = "گزارش در نقشه داده یافت نشد", ExpMessage = ReportID.ToString() } } };
+                _ViewResult = ReportNotFoundResult(ReportID);
             else if (_SyncReport.TypeConnect == 0)
                 _ViewResult = GetResultSqlConnection(_SyncReport, CustomerBranchID, FiscalYear, Year, _SyncReport.ReportCode, PageSize, PageIndex, SearchFields, Orderbys);
             else
@@ -2816,6 +2816,11 @@ public class ReportingWebService : System.Web.Services.WebService
     private ViewResult InvalidSqlNameResult(string name)
     {
         return new ViewResult { Result = false, Data = null, ListMessage = new List<ViewMessage> { new ViewMessage { Message = "نام نامعتبر در گزارش", ExpMessage = name } } };
+    }
+
+    private ViewResult ReportNotFoundResult(Guid ReportID)
+    {
+        return new ViewResult { Result = false, ListMessage = new List<ViewMessage> { new ViewMessage { Message = "گزارش در نقشه داده یافت نشد", ExpMessage = ReportID.ToString() } } };
     }
 
     private ViewResult ResultQuery(localhost.DBConnection connection, string query, List<SqlParameter> parameters)
