@@ -70,7 +70,6 @@ public class ReportingWebService : System.Web.Services.WebService
         }
         catch (Exception ex)
         {
-            var p = _objTasksClient.State;
             List<ViewMessage> _ListMessage = new List<ViewMessage>();
             _ListMessage.Add(new ViewMessage { ExpMessage = ex.Message, Message = "خطا در برقراری ارتباط با سرویس نرم افزار نمونه" });
             objViewResult = new ViewResult { Result = false, ListMessage = _ListMessage, Data = null };
@@ -125,7 +124,6 @@ public class ReportingWebService : System.Web.Services.WebService
         }
         catch (Exception ex)
         {
-            var p = _objTasksClient.State;
             List<ViewMessage> _ListMessage = new List<ViewMessage>();
             _ListMessage.Add(new ViewMessage { ExpMessage = ex.Message, Message = "خطا در برقراری ارتباط با سرویس نرم افزار نمونه" });
             objViewResult = new ViewResult { Result = false, ListMessage = _ListMessage, Data = null };
@@ -180,7 +178,6 @@ public class ReportingWebService : System.Web.Services.WebService
         }
         catch (Exception ex)
         {
-            var p = _objTasksClient.State;
             List<ViewMessage> _ListMessage = new List<ViewMessage>();
             _ListMessage.Add(new ViewMessage { ExpMessage = ex.Message, Message = "خطا در برقراری ارتباط با سرویس نرم افزار نمونه" });
             objViewResult = new ViewResult { Result = false, ListMessage = _ListMessage, Data = null };
@@ -235,7 +232,6 @@ public class ReportingWebService : System.Web.Services.WebService
         }
         catch (Exception ex)
         {
-            var p = _objTasksClient.State;
             List<ViewMessage> _ListMessage = new List<ViewMessage>();
             _ListMessage.Add(new ViewMessage { ExpMessage = ex.Message, Message = "خطا در برقراری ارتباط با سرویس نرم افزار نمونه" });
             objViewResult = new ViewResult { Result = false, ListMessage = _ListMessage, Data = null };
@@ -288,7 +284,6 @@ public class ReportingWebService : System.Web.Services.WebService
         }
         catch (Exception ex)
         {
-            var p = _objTasksClient.State;
             List<ViewMessage> _ListMessage = new List<ViewMessage>();
             _ListMessage.Add(new ViewMessage { ExpMessage = ex.Message, Message = "خطا در برقراری ارتباط با سرویس نرم افزار نمونه" });
             objViewResult = new ViewResult { Result = false, ListMessage = _ListMessage, Data = null };
@@ -330,7 +325,6 @@ public class ReportingWebService : System.Web.Services.WebService
         }
         catch (Exception ex)
         {
-            var p = _objTasksClient.State;
             List<ViewMessage> _ListMessage = new List<ViewMessage>();
             _ListMessage.Add(new ViewMessage { ExpMessage = ex.Message, Message = "خطا در برقراری ارتباط با سرویس نرم افزار نمونه" });
             objViewResult = new ViewResult { Result = false, ListMessage = _ListMessage, Data = null };
@@ -1463,7 +1457,6 @@ public class ReportingWebService : System.Web.Services.WebService
             string FiscalYear = FiscalYearID;
 
             ServiceReference1.clsOrders _clsOrders = new ServiceReference1.clsOrders();
-            _clsOrders = new ServiceReference1.clsOrders();
             _clsOrders.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
             _clsOrders._ListCheque = new List<ServiceReference1.clsViewCheque>();
             _clsOrders._ListPay = new List<ServiceReference1.clsViewPay>();
@@ -1509,7 +1502,6 @@ public class ReportingWebService : System.Web.Services.WebService
             string FiscalYear = FiscalYearID;
 
             ServiceReference1.clsOrders _clsOrders = new ServiceReference1.clsOrders();
-            _clsOrders = new ServiceReference1.clsOrders();
             _clsOrders.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
             _clsOrders._ListCheque = new List<ServiceReference1.clsViewCheque>();
             _clsOrders._ListPay = new List<ServiceReference1.clsViewPay>();
@@ -1559,7 +1551,6 @@ public class ReportingWebService : System.Web.Services.WebService
             string FiscalYear = FiscalYearID;
 
             ServiceReference1.clsOrders _clsOrders = new ServiceReference1.clsOrders();
-            _clsOrders = new ServiceReference1.clsOrders();
             _clsOrders.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
             _clsOrders._ListCheque = new List<ServiceReference1.clsViewCheque>();
             _clsOrders._ListPay = new List<ServiceReference1.clsViewPay>();
@@ -1823,7 +1814,7 @@ public class ReportingWebService : System.Web.Services.WebService
                         CustomerCode = long.Parse(order.CustomerCode),
                         MarketerCode = long.Parse(MarketerCode),
                         DateReg = _ClassPay.DateReg,
-                        PayType = (byte)1,
+                        PayType = 1,
                         Price = (decimal)_ClassPay.Price,
                         Description = _ClassPay.Description
                     });
@@ -1844,7 +1835,7 @@ public class ReportingWebService : System.Web.Services.WebService
                         ChequeNumber = _ClassCheque.ChequeNumber.Length == 0 ? 0 : decimal.Parse(_ClassCheque.ChequeNumber),
                         AccountNo = _ClassCheque.AccountNo,
                         Bank = _ClassCheque.Bank,
-                        ChequeType = (byte)1,
+                        ChequeType = 1,
                         Price = (decimal)_ClassCheque.Price,
                         Description = _ClassCheque.Description
                     });
@@ -1874,7 +1865,7 @@ public class ReportingWebService : System.Web.Services.WebService
                     area = 0.0,
                     coefficientDiagonal = 0.0,
                     length = 0.0,
-                    typeApproved = (byte)0,
+                    typeApproved = 0,
                     mojoudiKala = 0,
                     lstSerial = new List<ServiceReference1.clsSerial>(),
                     tedadBackup = 0,
@@ -2279,10 +2270,10 @@ public class ReportingWebService : System.Web.Services.WebService
             _ListPay.Add(new ServiceReference1.clsViewPay
             {
                 PayID = Guid.NewGuid(),
-                PayType = (byte)3,
+                PayType = 3,
                 DateReg = orderDate,
-                Mablag = (decimal)310000,
-                Price = (decimal)310000,
+                Mablag = 310000,
+                Price = 310000,
                 Description = "pay ",
                 CustomerCode = customerCode,
                 CodeNaghd = CodeNaghd,
@@ -2308,7 +2299,7 @@ public class ReportingWebService : System.Web.Services.WebService
             };
             _clsOrders.ListOrderCostk__BackingField = _ListOrderCost;
 
-            _clsOrders.operationCode = (decimal)110;
+            _clsOrders.operationCode = 110;
             _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
             
             _clsOrders.iDUserr = UserID;
@@ -2651,7 +2642,6 @@ public class ReportingWebService : System.Web.Services.WebService
             string FiscalYear = FiscalYearID;
 
             ServiceReference1.clsOrders _clsOrders = new ServiceReference1.clsOrders();
-            _clsOrders = new ServiceReference1.clsOrders();
             _clsOrders.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
             _clsOrders._ListCheque = new List<ServiceReference1.clsViewCheque>();
             _clsOrders._ListPay = new List<ServiceReference1.clsViewPay>();
@@ -2663,7 +2653,7 @@ public class ReportingWebService : System.Web.Services.WebService
                     CustomerCode = long.Parse(pay.CustomerCode),
                     MarketerCode = long.Parse(MarketerCode),
                     DateReg = pay.DateReg,
-                    PayType = (byte)1,
+                    PayType = 1,
                     Price = (decimal)pay.Price,
                     Description = pay.Description
                 });
@@ -2706,7 +2696,6 @@ public class ReportingWebService : System.Web.Services.WebService
             string FiscalYear = FiscalYearID;
 
             ServiceReference1.clsOrders _clsOrders = new ServiceReference1.clsOrders();
-            _clsOrders = new ServiceReference1.clsOrders();
             _clsOrders.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
             _clsOrders._ListCheque = new List<ServiceReference1.clsViewCheque>();
             _clsOrders._ListPay = new List<ServiceReference1.clsViewPay>();
@@ -2722,7 +2711,7 @@ public class ReportingWebService : System.Web.Services.WebService
                     ChequeNumber = cheque.ChequeNumber.Length == 0 ? 0 : decimal.Parse(cheque.ChequeNumber),
                     AccountNo = cheque.AccountNo,
                     Bank = cheque.Bank,
-                    ChequeType = (byte)1,
+                    ChequeType = 1,
                     Price = (decimal)cheque.Price,
                     Description = cheque.Description
                 });
