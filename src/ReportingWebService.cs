@@ -21,7 +21,7 @@ public class ReportingWebService : System.Web.Services.WebService
         get { return HttpContext.Current.Server.MapPath(".") + "/ServerValidate.map"; }
     }
     
-    private ViewResult ReportDashboardFennotro(string salmali, string strReportCode, List<ServiceReference1.clsSearchField> ArrSearchField, List<ServiceReference1.clsOrderby> ArrclsOrderby, int PageSize, int PageIndex, List<ServiceReference1.clsColumnTotalOperation> ArrColumnTotalOperation)
+    private ViewResult ReportDashboardFennotro(string FiscalYearID, string strReportCode, List<ServiceReference1.clsSearchField> ArrSearchField, List<ServiceReference1.clsOrderby> ArrclsOrderby, int PageSize, int PageIndex, List<ServiceReference1.clsColumnTotalOperation> ArrColumnTotalOperation)
     {
         ViewResult objViewResult = new ViewResult();
         ServiceReference1.TasksClient _objTasksClient = new ServiceReference1.TasksClient();
@@ -29,7 +29,6 @@ public class ReportingWebService : System.Web.Services.WebService
         {
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
-                string FiscalYearID = salmali;
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
                 System.IO.MemoryStream RSml;
                 System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
@@ -76,7 +75,7 @@ public class ReportingWebService : System.Web.Services.WebService
         }
         return objViewResult;
     }
-    public ViewResult ReportMarketerFennotro(string salmali, string strReportCode, List<ServiceReference1.clsSearchField> ArrSearchField, List<ServiceReference1.clsOrderby> ArrclsOrderby, int PageSize, int PageIndex, List<ServiceReference1.clsColumnTotalOperation> ArrColumnTotalOperation)
+    public ViewResult ReportMarketerFennotro(string FiscalYearID, string strReportCode, List<ServiceReference1.clsSearchField> ArrSearchField, List<ServiceReference1.clsOrderby> ArrclsOrderby, int PageSize, int PageIndex, List<ServiceReference1.clsColumnTotalOperation> ArrColumnTotalOperation)
     {
         ViewResult objViewResult = new ViewResult();
         ServiceReference1.TasksClient _objTasksClient = new ServiceReference1.TasksClient();
@@ -84,7 +83,6 @@ public class ReportingWebService : System.Web.Services.WebService
         {
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
-                string FiscalYearID = salmali;
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
                 System.IO.MemoryStream RSml;
                 System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
@@ -130,7 +128,7 @@ public class ReportingWebService : System.Web.Services.WebService
         }
         return objViewResult;
     }
-    private ViewResult ReportAssistantSale(string salmali, string strReportCode, List<ServiceReference1.clsSearchField> ArrSearchField, List<ServiceReference1.clsOrderby> ArrclsOrderby, int PageSize, int PageIndex, List<ServiceReference1.clsColumnTotalOperation> ArrColumnTotalOperation, string IMEI)
+    private ViewResult ReportAssistantSale(string FiscalYearID, string strReportCode, List<ServiceReference1.clsSearchField> ArrSearchField, List<ServiceReference1.clsOrderby> ArrclsOrderby, int PageSize, int PageIndex, List<ServiceReference1.clsColumnTotalOperation> ArrColumnTotalOperation, string IMEI)
     {
         ViewResult objViewResult = new ViewResult();
         ServiceReference1.TasksClient _objTasksClient = new ServiceReference1.TasksClient();
@@ -138,7 +136,6 @@ public class ReportingWebService : System.Web.Services.WebService
         {
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
-                string FiscalYearID = salmali;
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
                 System.IO.MemoryStream RSml;
                 System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
@@ -184,7 +181,7 @@ public class ReportingWebService : System.Web.Services.WebService
         }
         return objViewResult;
     }
-    public ViewResult ReportAssistantRestaurant(string salmali, string strReportCode, List<ServiceReference1.clsSearchField> ArrSearchField, List<ServiceReference1.clsOrderby> ArrclsOrderby, int PageSize, int PageIndex, List<ServiceReference1.clsColumnTotalOperation> ArrColumnTotalOperation, string IMEI)
+    public ViewResult ReportAssistantRestaurant(string FiscalYearID, string strReportCode, List<ServiceReference1.clsSearchField> ArrSearchField, List<ServiceReference1.clsOrderby> ArrclsOrderby, int PageSize, int PageIndex, List<ServiceReference1.clsColumnTotalOperation> ArrColumnTotalOperation, string IMEI)
     {
         ViewResult objViewResult = new ViewResult();
         ServiceReference1.TasksClient _objTasksClient = new ServiceReference1.TasksClient();
@@ -192,7 +189,6 @@ public class ReportingWebService : System.Web.Services.WebService
         {
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
-                string FiscalYearID = salmali;
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
                 System.IO.MemoryStream RSml;
                 System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
@@ -238,7 +234,7 @@ public class ReportingWebService : System.Web.Services.WebService
         }
         return objViewResult;
     }
-    private ViewResult ReportGPS(string salmali, string strReportCode, List<ServiceReference1.clsSearchField> ArrSearchField, List<ServiceReference1.clsOrderby> ArrclsOrderby, int PageSize, int PageIndex, List<ServiceReference1.clsColumnTotalOperation> ArrColumnTotalOperation)
+    private ViewResult ReportGPS(string FiscalYearID, string strReportCode, List<ServiceReference1.clsSearchField> ArrSearchField, List<ServiceReference1.clsOrderby> ArrclsOrderby, int PageSize, int PageIndex, List<ServiceReference1.clsColumnTotalOperation> ArrColumnTotalOperation)
     {
         ViewResult objViewResult = new ViewResult();
         ServiceReference1.TasksClient _objTasksClient = new ServiceReference1.TasksClient();
@@ -246,7 +242,6 @@ public class ReportingWebService : System.Web.Services.WebService
         {
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
-                string FiscalYearID = salmali;
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
                 System.IO.MemoryStream RSml;
                 System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
@@ -300,8 +295,7 @@ public class ReportingWebService : System.Web.Services.WebService
         {
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
-                string FiscalYearID = FiscalYear;
-                _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
+                _objTasksClient.ResetConstractor("SEC00001", "", FiscalYear);
 
                 List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
                 bool ret = _objTasksClient.CheckDuplicateSaleAssistant(out _ViewDashboardMessages, ItemCode, new List<string> { Serial }, IMEI);
@@ -1330,7 +1324,6 @@ public class ReportingWebService : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            string FiscalYear = FiscalYearID;
 
             ServiceReference1.clsOrders _clsOrders = new ServiceReference1.clsOrders
             {
@@ -1430,10 +1423,10 @@ public class ReportingWebService : System.Web.Services.WebService
             }
             _clsOrders.lstOrdersItem = _clsOrdersItems;
             
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
                 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveSaleAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYear, IMEI);
+            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveSaleAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYearID, IMEI);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -1454,7 +1447,6 @@ public class ReportingWebService : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            string FiscalYear = FiscalYearID;
 
             ServiceReference1.clsOrders _clsOrders = new ServiceReference1.clsOrders();
             _clsOrders.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
@@ -1475,10 +1467,10 @@ public class ReportingWebService : System.Web.Services.WebService
                 });
             }
 
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveSaleAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYear, IMEI);
+            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveSaleAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYearID, IMEI);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -1499,7 +1491,6 @@ public class ReportingWebService : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            string FiscalYear = FiscalYearID;
 
             ServiceReference1.clsOrders _clsOrders = new ServiceReference1.clsOrders();
             _clsOrders.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
@@ -1524,10 +1515,10 @@ public class ReportingWebService : System.Web.Services.WebService
                 });
             }
             
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveSaleAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYear, IMEI);
+            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveSaleAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYearID, IMEI);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -1548,7 +1539,6 @@ public class ReportingWebService : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            string FiscalYear = FiscalYearID;
 
             ServiceReference1.clsOrders _clsOrders = new ServiceReference1.clsOrders();
             _clsOrders.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
@@ -1577,10 +1567,10 @@ public class ReportingWebService : System.Web.Services.WebService
                 _clsOrders._ListOrdersDoc.Add(_clsOrdersDoc);
             }
 
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveSaleAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYear, IMEI);
+            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveSaleAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYearID, IMEI);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -1627,9 +1617,7 @@ public class ReportingWebService : System.Web.Services.WebService
             });
         }
         
-        ViewResult _ViewResult = null;
-        _ViewResult = ReportMarketerFennotro(FiscalYear, ReportCode, _ArrSearchField, _ArrOrderby, 50, 1, _ArrColumnTotalOperation);
-        return _ViewResult;
+        return ReportMarketerFennotro(FiscalYear, ReportCode, _ArrSearchField, _ArrOrderby, 50, 1, _ArrColumnTotalOperation);
     }
     [WebMethod]
     public ViewResult GetReportTestAssistantSale(string FiscalYear, string ReportCode, string ParentColumn1, string ParentValue1, string ParentColumn2, string ParentValue2)
@@ -1664,9 +1652,7 @@ public class ReportingWebService : System.Web.Services.WebService
         }
         
         string IMEI = "123456";
-        ViewResult _ViewResult = null;
-        _ViewResult = ReportAssistantSale(FiscalYear, ReportCode, _ArrSearchField, _ArrOrderby, 50, 1, _ArrColumnTotalOperation, IMEI);
-        return _ViewResult;
+        return ReportAssistantSale(FiscalYear, ReportCode, _ArrSearchField, _ArrOrderby, 50, 1, _ArrColumnTotalOperation, IMEI);
     }
     [WebMethod]
     public ViewResult GetReportTestAssistantRestaurant(string FiscalYear, string ReportCode, string search)
@@ -1698,9 +1684,7 @@ public class ReportingWebService : System.Web.Services.WebService
         });
          
         string IMEI = "123456";
-        ViewResult _ViewResult = null;
-        _ViewResult = ReportAssistantRestaurant(FiscalYear, ReportCode, _ArrSearchField, _ArrOrderby, 50, 1, _ArrColumnTotalOperation, IMEI);
-        return _ViewResult;
+        return ReportAssistantRestaurant(FiscalYear, ReportCode, _ArrSearchField, _ArrOrderby, 50, 1, _ArrColumnTotalOperation, IMEI);
     }
     [WebMethod]
     public ViewResult GetReportTestDashbaoard(string FiscalYear, string ReportCode, string ParentColumn1, string ParentValue1, string ParentColumn2, string ParentValue2)
@@ -1733,9 +1717,7 @@ public class ReportingWebService : System.Web.Services.WebService
                 TextHeaderk__BackingField = ParentColumn2
             });
         }
-        ViewResult _ViewResult = null;
-        _ViewResult = ReportDashboardFennotro(FiscalYear, ReportCode, _ArrSearchField, _ArrOrderby, 50, 1, _ArrColumnTotalOperation);
-        return _ViewResult;
+        return ReportDashboardFennotro(FiscalYear, ReportCode, _ArrSearchField, _ArrOrderby, 50, 1, _ArrColumnTotalOperation);
     }
 
 
@@ -1766,7 +1748,6 @@ public class ReportingWebService : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            string FiscalYear = FiscalYearID;
 
             ServiceReference1.clsOrders _clsOrders = new ServiceReference1.clsOrders
             {
@@ -1874,10 +1855,10 @@ public class ReportingWebService : System.Web.Services.WebService
             }
             _clsOrders.lstOrdersItem = _clsOrdersItems;
 
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveVisitorFactor(out _ViewDashboardMessages, _clsOrders, FiscalYear);
+            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveVisitorFactor(out _ViewDashboardMessages, _clsOrders, FiscalYearID);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -1897,10 +1878,8 @@ public class ReportingWebService : System.Web.Services.WebService
         ViewResult _ViewResult = new ViewResult();
         try
         {
-            string FiscalYear = FiscalYearID;
-            
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
 
@@ -1923,7 +1902,7 @@ public class ReportingWebService : System.Web.Services.WebService
                 }
             }
 
-            bool r = _TasksClient.SaveVisitorPoint(out _ViewDashboardMessages, _clsViewMarketerPoints, FiscalYear);
+            bool r = _TasksClient.SaveVisitorPoint(out _ViewDashboardMessages, _clsViewMarketerPoints, FiscalYearID);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -1943,10 +1922,8 @@ public class ReportingWebService : System.Web.Services.WebService
         ViewResult _ViewResult = new ViewResult();
         try
         {
-            string FiscalYear = FiscalYearID;
-
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
 
@@ -1984,7 +1961,7 @@ public class ReportingWebService : System.Web.Services.WebService
                 }
             }
 
-            bool r = _TasksClient.SaveSaleAccountDetail(out _ViewDashboardMessages, _clsViewAccountDetails, FiscalYear);
+            bool r = _TasksClient.SaveSaleAccountDetail(out _ViewDashboardMessages, _clsViewAccountDetails, FiscalYearID);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -2004,10 +1981,8 @@ public class ReportingWebService : System.Web.Services.WebService
         ViewResult _ViewResult = new ViewResult();
         try
         {
-            string FiscalYear = FiscalYearID;
-
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
 
@@ -2045,7 +2020,7 @@ public class ReportingWebService : System.Web.Services.WebService
                 }
             }
 
-            bool r = _TasksClient.SaveVisitorAccountDetail(out _ViewDashboardMessages, _clsViewAccountDetails, FiscalYear);
+            bool r = _TasksClient.SaveVisitorAccountDetail(out _ViewDashboardMessages, _clsViewAccountDetails, FiscalYearID);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -2065,10 +2040,8 @@ public class ReportingWebService : System.Web.Services.WebService
         ViewResult _ViewResult = new ViewResult();
         try
         {
-            string FiscalYear = FiscalYearID;
-            
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
 
@@ -2090,7 +2063,7 @@ public class ReportingWebService : System.Web.Services.WebService
                 }
             }
 
-            bool r = _TasksClient.SaveVisitorVisitVisitor(out _ViewDashboardMessages, _clsViewMarketerPoints, FiscalYear);
+            bool r = _TasksClient.SaveVisitorVisitVisitor(out _ViewDashboardMessages, _clsViewMarketerPoints, FiscalYearID);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -2110,10 +2083,8 @@ public class ReportingWebService : System.Web.Services.WebService
         ViewResult _ViewResult = new ViewResult();
         try
         {
-            string FiscalYear = FiscalYearID;
-
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
 
@@ -2136,7 +2107,7 @@ public class ReportingWebService : System.Web.Services.WebService
                 }
             }
 
-            bool r = _TasksClient.saveGPSPoint(out _ViewDashboardMessages,_clsViewMarketerPoints , FiscalYear);
+            bool r = _TasksClient.saveGPSPoint(out _ViewDashboardMessages,_clsViewMarketerPoints , FiscalYearID);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -2193,7 +2164,6 @@ public class ReportingWebService : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            string FiscalYear = FiscalYearID;
 
             long customerCode = 120001006;
             long CodeNaghd = 110001;
@@ -2300,12 +2270,12 @@ public class ReportingWebService : System.Web.Services.WebService
             _clsOrders.ListOrderCostk__BackingField = _ListOrderCost;
 
             _clsOrders.operationCode = 110;
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
             
             _clsOrders.iDUserr = UserID;
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveWebAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYear);
+            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveWebAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYearID);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -2327,7 +2297,6 @@ public class ReportingWebService : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            string FiscalYear = FiscalYearID;
             int nCustomerCode = 0;
             int.TryParse(order.CustomerCode, out nCustomerCode);
             
@@ -2382,11 +2351,11 @@ public class ReportingWebService : System.Web.Services.WebService
             }
             _clsOrders.lstOrdersItem = _clsOrdersItems;
 
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
             _clsOrders.iDUserr = UserID;
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveRestaurantAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYear, IMEI);
+            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveRestaurantAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYearID, IMEI);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -2407,7 +2376,6 @@ public class ReportingWebService : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            string FiscalYear = FiscalYearID;
             int nCustomerCode = 0;
             int.TryParse(order.CustomerCode, out nCustomerCode);
             ServiceReference1.clsOrders _clsOrders = new ServiceReference1.clsOrders
@@ -2472,11 +2440,11 @@ public class ReportingWebService : System.Web.Services.WebService
             }
             _clsOrders.lstOrdersItem = _clsOrdersItems;
 
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
             _clsOrders.iDUserr = UserID;
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveSaleAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYear, IMEI);
+            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveSaleAssistantFactor(out _ViewDashboardMessages, _clsOrders, FiscalYearID, IMEI);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -2508,7 +2476,6 @@ public class ReportingWebService : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            string FiscalYear = FiscalYearID;
             List<ServiceReference1.WCFserviceclsCodeTraking> _ParameterTracks = new List<ServiceReference1.WCFserviceclsCodeTraking>();
             if (ParameterTracks != null)
             foreach (ClassParameterTrack item in ParameterTracks)
@@ -2529,11 +2496,11 @@ public class ReportingWebService : System.Web.Services.WebService
                 }
             };
             
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
             System.IO.MemoryStream RSml;
-            _TasksClient.GetFactorItemsForVisitorAssistant(out RSml, out _ViewDashboardMessages, long.Parse(MarketerCode), _ParameterTracks, FiscalYear, PageSize, PageIndex, ref _ArrColumnTotalOperation);
+            _TasksClient.GetFactorItemsForVisitorAssistant(out RSml, out _ViewDashboardMessages, long.Parse(MarketerCode), _ParameterTracks, FiscalYearID, PageSize, PageIndex, ref _ArrColumnTotalOperation);
             
             RSml.Seek(0, SeekOrigin.Begin);
             DataTable dtResult = new DataTable("DataTableResult");
@@ -2577,7 +2544,6 @@ public class ReportingWebService : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient _objTasksClient = new ServiceReference1.TasksClient();
-            string FiscalYearID = FiscalYear;
             List<ServiceReference1.WCFserviceclsCodeTraking> _ParameterTracks = new List<ServiceReference1.WCFserviceclsCodeTraking>();
             if(ParameterTracks!=null)
             foreach (ClassParameterTrack item in ParameterTracks)
@@ -2590,7 +2556,7 @@ public class ReportingWebService : System.Web.Services.WebService
             }
 
 
-            _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
+            _objTasksClient.ResetConstractor("SEC00001", "", FiscalYear);
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
             System.IO.MemoryStream RSml;
 
@@ -2602,7 +2568,7 @@ public class ReportingWebService : System.Web.Services.WebService
                     _ColumnTotalOperation = ServiceReference1.EnColumnTotalOperation.Count
                 }
             };
-            _objTasksClient.GetVisitorReportSanad(out RSml, out _ViewDashboardMessages, long.Parse(MarketerCode), _ParameterTracks, FiscalYearID, PageSize, PageIndex, ref _ArrColumnTotalOperation);
+            _objTasksClient.GetVisitorReportSanad(out RSml, out _ViewDashboardMessages, long.Parse(MarketerCode), _ParameterTracks, FiscalYear, PageSize, PageIndex, ref _ArrColumnTotalOperation);
             RSml.Seek(0, SeekOrigin.Begin);
             DataTable dtResult = new DataTable("DataTableResult");
             RSml.Position = 0;
@@ -2639,7 +2605,6 @@ public class ReportingWebService : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            string FiscalYear = FiscalYearID;
 
             ServiceReference1.clsOrders _clsOrders = new ServiceReference1.clsOrders();
             _clsOrders.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
@@ -2659,10 +2624,10 @@ public class ReportingWebService : System.Web.Services.WebService
                 });
             }
 
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveVisitorFactor(out _ViewDashboardMessages, _clsOrders, FiscalYear);
+            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveVisitorFactor(out _ViewDashboardMessages, _clsOrders, FiscalYearID);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -2693,7 +2658,6 @@ public class ReportingWebService : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient _TasksClient = new ServiceReference1.TasksClient();
-            string FiscalYear = FiscalYearID;
 
             ServiceReference1.clsOrders _clsOrders = new ServiceReference1.clsOrders();
             _clsOrders.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
@@ -2717,10 +2681,10 @@ public class ReportingWebService : System.Web.Services.WebService
                 });
             }
             
-            _TasksClient.ResetConstractor("SEC00001", "", FiscalYear);
+            _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveVisitorFactor(out _ViewDashboardMessages, _clsOrders, FiscalYear);
+            ServiceReference1.clsOrderOut _clsOrderOut = _TasksClient.SaveVisitorFactor(out _ViewDashboardMessages, _clsOrders, FiscalYearID);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
