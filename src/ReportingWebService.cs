@@ -30,19 +30,19 @@ public class ReportingWebService : System.Web.Services.WebService
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
-                System.IO.MemoryStream RSml;
+                System.IO.MemoryStream msResult;
                 System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
 
-                bool strResult = _objTasksClient.GetDashboardReport(out RSml, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 0 ? 2 : (PageIndex == 1 ? 4 : 1)));
+                bool bResult = _objTasksClient.GetDashboardReport(out msResult, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 0 ? 2 : (PageIndex == 1 ? 4 : 1)));
 
-                RSml.Seek(0, SeekOrigin.Begin);
+                msResult.Seek(0, SeekOrigin.Begin);
                 DataTable dtResult = new DataTable("DataTableResult");
 
-                RSml.Position = 0;
-                if (strResult)
+                msResult.Position = 0;
+                if (bResult)
                 {
 
-                    dtResult.ReadXml(RSml);
+                    dtResult.ReadXml(msResult);
                     dtResult.AcceptChanges();
 
                 }
@@ -60,7 +60,7 @@ public class ReportingWebService : System.Web.Services.WebService
                         _ListResultColumnSum.Add(new ResultColumnSum { ColumnName = _clsColumnTotalOperation._AsName, Value = _clsColumnTotalOperation._Value });
                     }
                 }
-                objViewResult = new ViewResult { Result = strResult || dtResult.Rows.Count > 0, ListMessage = _ListMessage, Data = dtResult, DataSum = _ListResultColumnSum };
+                objViewResult = new ViewResult { Result = bResult || dtResult.Rows.Count > 0, ListMessage = _ListMessage, Data = dtResult, DataSum = _ListResultColumnSum };
             }
             else
             {
@@ -84,18 +84,18 @@ public class ReportingWebService : System.Web.Services.WebService
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
-                System.IO.MemoryStream RSml;
+                System.IO.MemoryStream msResult;
                 System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
 
-                bool strResult = _objTasksClient.GetVisitorReport(out RSml, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 1 ? 4 : 1));
-                RSml.Seek(0, SeekOrigin.Begin);
+                bool bResult = _objTasksClient.GetVisitorReport(out msResult, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 1 ? 4 : 1));
+                msResult.Seek(0, SeekOrigin.Begin);
                 DataTable dtResult = new DataTable("DataTableResult");
 
-                RSml.Position = 0;
-                if (strResult)
+                msResult.Position = 0;
+                if (bResult)
                 {
 
-                    dtResult.ReadXml(RSml);
+                    dtResult.ReadXml(msResult);
                     dtResult.AcceptChanges();
 
                 }
@@ -113,7 +113,7 @@ public class ReportingWebService : System.Web.Services.WebService
                         _ListResultColumnSum.Add(new ResultColumnSum { ColumnName = _clsColumnTotalOperation._AsName, Value = _clsColumnTotalOperation._Value == null ? "0" : _clsColumnTotalOperation._Value });
                     }
                 }
-                objViewResult = new ViewResult { Result = strResult || dtResult.Rows.Count > 0, ListMessage = _ListMessage, Data = dtResult, DataSum = _ListResultColumnSum };
+                objViewResult = new ViewResult { Result = bResult || dtResult.Rows.Count > 0, ListMessage = _ListMessage, Data = dtResult, DataSum = _ListResultColumnSum };
             }
             else
             {
@@ -137,19 +137,19 @@ public class ReportingWebService : System.Web.Services.WebService
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
-                System.IO.MemoryStream RSml;
+                System.IO.MemoryStream msResult;
                 System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
                 
-                bool strResult= _objTasksClient.GetSaleAssistantReport(out RSml, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 1 ? 4 : 1),IMEI);
+                bool bResult= _objTasksClient.GetSaleAssistantReport(out msResult, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 1 ? 4 : 1),IMEI);
                 
-                RSml.Seek(0, SeekOrigin.Begin);
+                msResult.Seek(0, SeekOrigin.Begin);
                 DataTable dtResult = new DataTable("DataTableResult");
 
-                RSml.Position = 0;
-                if (strResult)
+                msResult.Position = 0;
+                if (bResult)
                 {
 
-                    dtResult.ReadXml(RSml);
+                    dtResult.ReadXml(msResult);
                     dtResult.AcceptChanges();
 
                 }
@@ -166,7 +166,7 @@ public class ReportingWebService : System.Web.Services.WebService
                         _ListResultColumnSum.Add(new ResultColumnSum { ColumnName = _clsColumnTotalOperation._AsName, Value = _clsColumnTotalOperation._Value });
                     }
                 }
-                objViewResult = new ViewResult { Result = strResult || dtResult.Rows.Count > 0, ListMessage = _ListMessage, Data = dtResult, DataSum = _ListResultColumnSum };
+                objViewResult = new ViewResult { Result = bResult || dtResult.Rows.Count > 0, ListMessage = _ListMessage, Data = dtResult, DataSum = _ListResultColumnSum };
             }
             else
             {
@@ -190,19 +190,19 @@ public class ReportingWebService : System.Web.Services.WebService
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
-                System.IO.MemoryStream RSml;
+                System.IO.MemoryStream msResult;
                 System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
 
-                bool strResult = _objTasksClient.GetRestaurantAssistantReport(out RSml, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 1 ? 4 : 1), IMEI);
+                bool bResult = _objTasksClient.GetRestaurantAssistantReport(out msResult, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 1 ? 4 : 1), IMEI);
 
-                RSml.Seek(0, SeekOrigin.Begin);
+                msResult.Seek(0, SeekOrigin.Begin);
                 DataTable dtResult = new DataTable("DataTableResult");
 
-                RSml.Position = 0;
-                if (strResult)
+                msResult.Position = 0;
+                if (bResult)
                 {
 
-                    dtResult.ReadXml(RSml);
+                    dtResult.ReadXml(msResult);
                     dtResult.AcceptChanges();
 
                 }
@@ -219,7 +219,7 @@ public class ReportingWebService : System.Web.Services.WebService
                         _ListResultColumnSum.Add(new ResultColumnSum { ColumnName = _clsColumnTotalOperation._AsName, Value = _clsColumnTotalOperation._Value });
                     }
                 }
-                objViewResult = new ViewResult { Result = strResult || dtResult.Rows.Count > 0, ListMessage = _ListMessage, Data = dtResult, DataSum = _ListResultColumnSum };
+                objViewResult = new ViewResult { Result = bResult || dtResult.Rows.Count > 0, ListMessage = _ListMessage, Data = dtResult, DataSum = _ListResultColumnSum };
             }
             else
             {
@@ -243,17 +243,17 @@ public class ReportingWebService : System.Web.Services.WebService
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
-                System.IO.MemoryStream RSml;
+                System.IO.MemoryStream msResult;
                 System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
-                bool strResult = _objTasksClient.GetGPSReport(out RSml, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 1 ? 4 : 1));
-                RSml.Seek(0, SeekOrigin.Begin);
+                bool bResult = _objTasksClient.GetGPSReport(out msResult, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 1 ? 4 : 1));
+                msResult.Seek(0, SeekOrigin.Begin);
                 DataTable dtResult = new DataTable("DataTableResult");
                 
-                RSml.Position = 0;
-                if (strResult)
+                msResult.Position = 0;
+                if (bResult)
                 {
 
-                    dtResult.ReadXml(RSml);
+                    dtResult.ReadXml(msResult);
                     dtResult.AcceptChanges();
 
                 }
@@ -270,7 +270,7 @@ public class ReportingWebService : System.Web.Services.WebService
                         _ListResultColumnSum.Add(new ResultColumnSum { ColumnName = _clsColumnTotalOperation._AsName, Value = _clsColumnTotalOperation._Value });
                     }
                 }
-                objViewResult = new ViewResult { Result = ((strResult)||(dtResult.Rows.Count>0)), ListMessage = _ListMessage, Data = dtResult, DataSum = _ListResultColumnSum };
+                objViewResult = new ViewResult { Result = ((bResult)||(dtResult.Rows.Count>0)), ListMessage = _ListMessage, Data = dtResult, DataSum = _ListResultColumnSum };
             }
             else
             {
@@ -2045,13 +2045,13 @@ public class ReportingWebService : System.Web.Services.WebService
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
 
-            List<ServiceReference1.clsViewSaveVisitVisitor> _clsViewMarketerPoints = new List<ServiceReference1.clsViewSaveVisitVisitor>();
+            List<ServiceReference1.clsViewSaveVisitVisitor> _clsViewSaveVisitVisitors = new List<ServiceReference1.clsViewSaveVisitVisitor>();
 
             if (ViewVisitVisitor != null)
             {
                 foreach (clsViewVisitVisitor _VisitVisitor in ViewVisitVisitor)
                 {
-                    _clsViewMarketerPoints.Add(new ServiceReference1.clsViewSaveVisitVisitor
+                    _clsViewSaveVisitVisitors.Add(new ServiceReference1.clsViewSaveVisitVisitor
                     {
                         VisitDatek__BackingField=_VisitVisitor.VisitDate,
                         VisitTimek__BackingField=_VisitVisitor.VisitTime,
@@ -2063,7 +2063,7 @@ public class ReportingWebService : System.Web.Services.WebService
                 }
             }
 
-            bool r = _TasksClient.SaveVisitorVisitVisitor(out _ViewDashboardMessages, _clsViewMarketerPoints, FiscalYearID);
+            bool r = _TasksClient.SaveVisitorVisitVisitor(out _ViewDashboardMessages, _clsViewSaveVisitVisitors, FiscalYearID);
             List<ViewMessage> msg = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage _ViewDashboardMessage in _ViewDashboardMessages)
             {
@@ -2499,15 +2499,15 @@ public class ReportingWebService : System.Web.Services.WebService
             _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            System.IO.MemoryStream RSml;
-            _TasksClient.GetFactorItemsForVisitorAssistant(out RSml, out _ViewDashboardMessages, long.Parse(MarketerCode), _ParameterTracks, FiscalYearID, PageSize, PageIndex, ref _ArrColumnTotalOperation);
+            System.IO.MemoryStream msResult;
+            _TasksClient.GetFactorItemsForVisitorAssistant(out msResult, out _ViewDashboardMessages, long.Parse(MarketerCode), _ParameterTracks, FiscalYearID, PageSize, PageIndex, ref _ArrColumnTotalOperation);
             
-            RSml.Seek(0, SeekOrigin.Begin);
+            msResult.Seek(0, SeekOrigin.Begin);
             DataTable dtResult = new DataTable("DataTableResult");
-            RSml.Position = 0;
-            if (RSml.Length > 0)
+            msResult.Position = 0;
+            if (msResult.Length > 0)
             {
-                dtResult.ReadXml(RSml);
+                dtResult.ReadXml(msResult);
                 dtResult.AcceptChanges();
             }
             List<ViewMessage> _ListMessage = new List<ViewMessage>();
@@ -2558,7 +2558,7 @@ public class ReportingWebService : System.Web.Services.WebService
 
             _objTasksClient.ResetConstractor("SEC00001", "", FiscalYear);
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            System.IO.MemoryStream RSml;
+            System.IO.MemoryStream msResult;
 
             List<ServiceReference1.clsColumnTotalOperation> _ArrColumnTotalOperation = new List<ServiceReference1.clsColumnTotalOperation> { new ServiceReference1.clsColumnTotalOperation
                 {
@@ -2568,13 +2568,13 @@ public class ReportingWebService : System.Web.Services.WebService
                     _ColumnTotalOperation = ServiceReference1.EnColumnTotalOperation.Count
                 }
             };
-            _objTasksClient.GetVisitorReportSanad(out RSml, out _ViewDashboardMessages, long.Parse(MarketerCode), _ParameterTracks, FiscalYear, PageSize, PageIndex, ref _ArrColumnTotalOperation);
-            RSml.Seek(0, SeekOrigin.Begin);
+            _objTasksClient.GetVisitorReportSanad(out msResult, out _ViewDashboardMessages, long.Parse(MarketerCode), _ParameterTracks, FiscalYear, PageSize, PageIndex, ref _ArrColumnTotalOperation);
+            msResult.Seek(0, SeekOrigin.Begin);
             DataTable dtResult = new DataTable("DataTableResult");
-            RSml.Position = 0;
-            if (RSml.Length > 0)
+            msResult.Position = 0;
+            if (msResult.Length > 0)
             {
-                dtResult.ReadXml(RSml);
+                dtResult.ReadXml(msResult);
                 dtResult.AcceptChanges();
             }
             List<ViewMessage> _ListMessage = new List<ViewMessage>();
