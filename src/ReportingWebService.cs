@@ -13,7 +13,7 @@ using System.IO;
 [WebService(Namespace = "http://reporting.example/")]
 [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
 
-public class ReportingWebService : System.Web.Services.WebService
+public class ReportingWebService : WebService
 {
     private localhost.ServerValidate _ServerValidate;
     private string PathDataMap
@@ -30,8 +30,8 @@ public class ReportingWebService : System.Web.Services.WebService
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
-                System.IO.MemoryStream msResult;
-                System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
+                MemoryStream msResult;
+                List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
 
                 bool bResult = _objTasksClient.GetDashboardReport(out msResult, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 0 ? 2 : (PageIndex == 1 ? 4 : 1)));
 
@@ -84,8 +84,8 @@ public class ReportingWebService : System.Web.Services.WebService
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
-                System.IO.MemoryStream msResult;
-                System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
+                MemoryStream msResult;
+                List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
 
                 bool bResult = _objTasksClient.GetVisitorReport(out msResult, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 1 ? 4 : 1));
                 msResult.Seek(0, SeekOrigin.Begin);
@@ -137,8 +137,8 @@ public class ReportingWebService : System.Web.Services.WebService
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
-                System.IO.MemoryStream msResult;
-                System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
+                MemoryStream msResult;
+                List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
                 
                 bool bResult= _objTasksClient.GetSaleAssistantReport(out msResult, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 1 ? 4 : 1),IMEI);
                 
@@ -190,8 +190,8 @@ public class ReportingWebService : System.Web.Services.WebService
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
-                System.IO.MemoryStream msResult;
-                System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
+                MemoryStream msResult;
+                List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
 
                 bool bResult = _objTasksClient.GetRestaurantAssistantReport(out msResult, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 1 ? 4 : 1), IMEI);
 
@@ -243,8 +243,8 @@ public class ReportingWebService : System.Web.Services.WebService
             if (_objTasksClient.State != System.ServiceModel.CommunicationState.Faulted)
             {
                 _objTasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
-                System.IO.MemoryStream msResult;
-                System.Collections.Generic.List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
+                MemoryStream msResult;
+                List<ServiceReference1.ViewDashboardMessage> objViewDashboardMessage;
                 bool bResult = _objTasksClient.GetGPSReport(out msResult, out objViewDashboardMessage, ref ArrColumnTotalOperation, FiscalYearID, strReportCode, ArrSearchField, ArrclsOrderby, PageSize, PageIndex, (ServiceReference1.EnSumData)(PageIndex == 1 ? 4 : 1));
                 msResult.Seek(0, SeekOrigin.Begin);
                 DataTable dtResult = new DataTable("DataTableResult");
@@ -1067,7 +1067,7 @@ public class ReportingWebService : System.Web.Services.WebService
         return _ViewResult;
     }
     [WebMethod]
-    public ViewResult GetReportDashboardFennotro(Guid CustomerBranchID, string FiscalYear, string Year, System.Guid ReportID, int PageSize, int PageIndex, ClassSearchField[] SearchFields, ClassOrderby[] Orderbys, ColumnTotalOperation[] ClumnSums)
+    public ViewResult GetReportDashboardFennotro(Guid CustomerBranchID, string FiscalYear, string Year, Guid ReportID, int PageSize, int PageIndex, ClassSearchField[] SearchFields, ClassOrderby[] Orderbys, ColumnTotalOperation[] ClumnSums)
     {
         ViewResult _ViewResult = null;
         List<ServiceReference1.clsSearchField> _ArrSearchField = new List<ServiceReference1.clsSearchField>();
@@ -1134,7 +1134,7 @@ public class ReportingWebService : System.Web.Services.WebService
         return _ViewResult;
     }
     [WebMethod]
-    public ViewResult GetReportMarketerFennotro(Guid CustomerBranchID, string FiscalYear, string Year, System.Guid ReportID, int PageSize, int PageIndex, ClassSearchField[] SearchFields, ClassOrderby[] Orderbys, ColumnTotalOperation[] ClumnSums)
+    public ViewResult GetReportMarketerFennotro(Guid CustomerBranchID, string FiscalYear, string Year, Guid ReportID, int PageSize, int PageIndex, ClassSearchField[] SearchFields, ClassOrderby[] Orderbys, ColumnTotalOperation[] ClumnSums)
     {
         List<ServiceReference1.clsSearchField> _ArrSearchField = new List<ServiceReference1.clsSearchField>();
         if (SearchFields != null)
@@ -1195,7 +1195,7 @@ public class ReportingWebService : System.Web.Services.WebService
         return _ViewResult;
     }
     [WebMethod]
-    public ViewResult GetReportAssistantRestaurant(Guid CustomerBranchID, string FiscalYear, string Year, System.Guid ReportID, int PageSize, int PageIndex, ClassSearchField[] SearchFields, ClassOrderby[] Orderbys, ColumnTotalOperation[] ClumnSums, string IMEI)
+    public ViewResult GetReportAssistantRestaurant(Guid CustomerBranchID, string FiscalYear, string Year, Guid ReportID, int PageSize, int PageIndex, ClassSearchField[] SearchFields, ClassOrderby[] Orderbys, ColumnTotalOperation[] ClumnSums, string IMEI)
     {
         List<ServiceReference1.clsSearchField> _ArrSearchField = new List<ServiceReference1.clsSearchField>();
         if (SearchFields != null)
@@ -1256,7 +1256,7 @@ public class ReportingWebService : System.Web.Services.WebService
     }
 
     [WebMethod]
-    public ViewResult GetReportAssistantSale(Guid CustomerBranchID, string FiscalYear, string Year, System.Guid ReportID, int PageSize, int PageIndex, ClassSearchField[] SearchFields, ClassOrderby[] Orderbys, ColumnTotalOperation[] ClumnSums, string IMEI)
+    public ViewResult GetReportAssistantSale(Guid CustomerBranchID, string FiscalYear, string Year, Guid ReportID, int PageSize, int PageIndex, ClassSearchField[] SearchFields, ClassOrderby[] Orderbys, ColumnTotalOperation[] ClumnSums, string IMEI)
     {
         List<ServiceReference1.clsSearchField> _ArrSearchField = new List<ServiceReference1.clsSearchField>();
         if (SearchFields != null)
@@ -2499,7 +2499,7 @@ public class ReportingWebService : System.Web.Services.WebService
             _TasksClient.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            System.IO.MemoryStream msResult;
+            MemoryStream msResult;
             _TasksClient.GetFactorItemsForVisitorAssistant(out msResult, out _ViewDashboardMessages, long.Parse(MarketerCode), _ParameterTracks, FiscalYearID, PageSize, PageIndex, ref _ArrColumnTotalOperation);
             
             msResult.Seek(0, SeekOrigin.Begin);
@@ -2558,7 +2558,7 @@ public class ReportingWebService : System.Web.Services.WebService
 
             _objTasksClient.ResetConstractor("SEC00001", "", FiscalYear);
             List<ServiceReference1.ViewDashboardMessage> _ViewDashboardMessages;
-            System.IO.MemoryStream msResult;
+            MemoryStream msResult;
 
             List<ServiceReference1.clsColumnTotalOperation> _ArrColumnTotalOperation = new List<ServiceReference1.clsColumnTotalOperation> { new ServiceReference1.clsColumnTotalOperation
                 {
