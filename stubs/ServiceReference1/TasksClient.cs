@@ -40,46 +40,46 @@ namespace ServiceReference1
 
         #region Reports
 
-        public bool GetDashboardReport(out MemoryStream RSml, out List<ViewDashboardMessage> messages, ref List<clsColumnTotalOperation> totals, string fiscalYear, string reportCode, List<clsSearchField> searchFields, List<clsOrderby> orderbys, int pageSize, int pageIndex, EnSumData sumData)
+        public bool GetDashboardReport(out MemoryStream msResult, out List<ViewDashboardMessage> messages, ref List<clsColumnTotalOperation> totals, string fiscalYear, string reportCode, List<clsSearchField> searchFields, List<clsOrderby> orderbys, int pageSize, int pageIndex, EnSumData sumData)
         {
-            return Report(out RSml, out messages, totals, fiscalYear, reportCode, searchFields, orderbys, pageSize, pageIndex);
+            return Report(out msResult, out messages, totals, fiscalYear, reportCode, searchFields, orderbys, pageSize, pageIndex);
         }
 
-        public bool GetVisitorReport(out MemoryStream RSml, out List<ViewDashboardMessage> messages, ref List<clsColumnTotalOperation> totals, string fiscalYear, string reportCode, List<clsSearchField> searchFields, List<clsOrderby> orderbys, int pageSize, int pageIndex, EnSumData sumData)
+        public bool GetVisitorReport(out MemoryStream msResult, out List<ViewDashboardMessage> messages, ref List<clsColumnTotalOperation> totals, string fiscalYear, string reportCode, List<clsSearchField> searchFields, List<clsOrderby> orderbys, int pageSize, int pageIndex, EnSumData sumData)
         {
-            return Report(out RSml, out messages, totals, fiscalYear, reportCode, searchFields, orderbys, pageSize, pageIndex);
+            return Report(out msResult, out messages, totals, fiscalYear, reportCode, searchFields, orderbys, pageSize, pageIndex);
         }
 
-        public bool GetGPSReport(out MemoryStream RSml, out List<ViewDashboardMessage> messages, ref List<clsColumnTotalOperation> totals, string fiscalYear, string reportCode, List<clsSearchField> searchFields, List<clsOrderby> orderbys, int pageSize, int pageIndex, EnSumData sumData)
+        public bool GetGPSReport(out MemoryStream msResult, out List<ViewDashboardMessage> messages, ref List<clsColumnTotalOperation> totals, string fiscalYear, string reportCode, List<clsSearchField> searchFields, List<clsOrderby> orderbys, int pageSize, int pageIndex, EnSumData sumData)
         {
-            return Report(out RSml, out messages, totals, fiscalYear, reportCode, searchFields, orderbys, pageSize, pageIndex);
+            return Report(out msResult, out messages, totals, fiscalYear, reportCode, searchFields, orderbys, pageSize, pageIndex);
         }
 
-        public bool GetSaleAssistantReport(out MemoryStream RSml, out List<ViewDashboardMessage> messages, ref List<clsColumnTotalOperation> totals, string fiscalYear, string reportCode, List<clsSearchField> searchFields, List<clsOrderby> orderbys, int pageSize, int pageIndex, EnSumData sumData, string IMEI)
+        public bool GetSaleAssistantReport(out MemoryStream msResult, out List<ViewDashboardMessage> messages, ref List<clsColumnTotalOperation> totals, string fiscalYear, string reportCode, List<clsSearchField> searchFields, List<clsOrderby> orderbys, int pageSize, int pageIndex, EnSumData sumData, string IMEI)
         {
-            return Report(out RSml, out messages, totals, fiscalYear, reportCode, searchFields, orderbys, pageSize, pageIndex);
+            return Report(out msResult, out messages, totals, fiscalYear, reportCode, searchFields, orderbys, pageSize, pageIndex);
         }
 
-        public bool GetRestaurantAssistantReport(out MemoryStream RSml, out List<ViewDashboardMessage> messages, ref List<clsColumnTotalOperation> totals, string fiscalYear, string reportCode, List<clsSearchField> searchFields, List<clsOrderby> orderbys, int pageSize, int pageIndex, EnSumData sumData, string IMEI)
+        public bool GetRestaurantAssistantReport(out MemoryStream msResult, out List<ViewDashboardMessage> messages, ref List<clsColumnTotalOperation> totals, string fiscalYear, string reportCode, List<clsSearchField> searchFields, List<clsOrderby> orderbys, int pageSize, int pageIndex, EnSumData sumData, string IMEI)
         {
-            return Report(out RSml, out messages, totals, fiscalYear, reportCode, searchFields, orderbys, pageSize, pageIndex);
+            return Report(out msResult, out messages, totals, fiscalYear, reportCode, searchFields, orderbys, pageSize, pageIndex);
         }
 
         // The marketer's stored order lines above the tracking number given for the lines table's code.
-        public void GetFactorItemsForVisitorAssistant(out MemoryStream RSml, out List<ViewDashboardMessage> messages, long marketerCode, List<WCFserviceclsCodeTraking> tracks, string fiscalYear, int pageSize, int pageIndex, ref List<clsColumnTotalOperation> totals)
+        public void GetFactorItemsForVisitorAssistant(out MemoryStream msResult, out List<ViewDashboardMessage> messages, long marketerCode, List<WCFserviceclsCodeTraking> tracks, string fiscalYear, int pageSize, int pageIndex, ref List<clsColumnTotalOperation> totals)
         {
-            MarketerRows(out RSml, out messages, OrderLinesTable, marketerCode, tracks, fiscalYear, pageSize, pageIndex, totals);
+            MarketerRows(out msResult, out messages, OrderLinesTable, marketerCode, tracks, fiscalYear, pageSize, pageIndex, totals);
         }
 
         // The marketer's stored documents (pays, cheques, costs, vouchers) above the tracking number given for the documents table's code.
-        public void GetVisitorReportSanad(out MemoryStream RSml, out List<ViewDashboardMessage> messages, long marketerCode, List<WCFserviceclsCodeTraking> tracks, string fiscalYear, int pageSize, int pageIndex, ref List<clsColumnTotalOperation> totals)
+        public void GetVisitorReportSanad(out MemoryStream msResult, out List<ViewDashboardMessage> messages, long marketerCode, List<WCFserviceclsCodeTraking> tracks, string fiscalYear, int pageSize, int pageIndex, ref List<clsColumnTotalOperation> totals)
         {
-            MarketerRows(out RSml, out messages, DocumentsTable, marketerCode, tracks, fiscalYear, pageSize, pageIndex, totals);
+            MarketerRows(out msResult, out messages, DocumentsTable, marketerCode, tracks, fiscalYear, pageSize, pageIndex, totals);
         }
 
-        private bool Report(out MemoryStream RSml, out List<ViewDashboardMessage> messages, List<clsColumnTotalOperation> totals, string fiscalYear, string reportCode, List<clsSearchField> searchFields, List<clsOrderby> orderbys, int pageSize, int pageIndex)
+        private bool Report(out MemoryStream msResult, out List<ViewDashboardMessage> messages, List<clsColumnTotalOperation> totals, string fiscalYear, string reportCode, List<clsSearchField> searchFields, List<clsOrderby> orderbys, int pageSize, int pageIndex)
         {
-            RSml = new MemoryStream();
+            msResult = new MemoryStream();
             messages = new List<ViewDashboardMessage>();
             lock (_Lock)
             {
@@ -105,21 +105,21 @@ namespace ServiceReference1
                     string _Column = _Orderby._ColumnName;
                     _Sorted = _Orderby.EOrderDirectionk__BackingField == EnOrderDirection.DESC ? _Sorted.ThenByDescending(row => row[_Column], CellComparer) : _Sorted.ThenBy(row => row[_Column], CellComparer);
                 }
-                WritePage(RSml, _Table, _Sorted.ToList(), pageSize, pageIndex, totals);
+                WritePage(msResult, _Table, _Sorted.ToList(), pageSize, pageIndex, totals);
             }
             return true;
         }
 
-        private void MarketerRows(out MemoryStream RSml, out List<ViewDashboardMessage> messages, string tableCode, long marketerCode, List<WCFserviceclsCodeTraking> tracks, string fiscalYear, int pageSize, int pageIndex, List<clsColumnTotalOperation> totals)
+        private void MarketerRows(out MemoryStream msResult, out List<ViewDashboardMessage> messages, string tableCode, long marketerCode, List<WCFserviceclsCodeTraking> tracks, string fiscalYear, int pageSize, int pageIndex, List<clsColumnTotalOperation> totals)
         {
-            RSml = new MemoryStream();
+            msResult = new MemoryStream();
             messages = new List<ViewDashboardMessage>();
             long _Above = tracks.Where(track => track.Code.ToString(CultureInfo.InvariantCulture) == tableCode).Select(track => track.TrakingNO).DefaultIfEmpty(0).Max();
             lock (_Lock)
             {
                 DataTable _Table = Database(fiscalYear).Tables[tableCode];
                 List<DataRow> _Rows = _Table.Rows.Cast<DataRow>().Where(row => (long)row["MarketerCode"] == marketerCode && (long)row["TrakingNumber"] > _Above).OrderBy(row => (long)row["TrakingNumber"]).ToList();
-                WritePage(RSml, _Table, _Rows, pageSize, pageIndex, totals);
+                WritePage(msResult, _Table, _Rows, pageSize, pageIndex, totals);
             }
         }
 
@@ -161,7 +161,7 @@ namespace ServiceReference1
         private static readonly Comparer<object> CellComparer = Comparer<object>.Create((a, b) => a is DBNull ? (b is DBNull ? 0 : -1) : b is DBNull ? 1 : ((IComparable)a).CompareTo(b));
 
         // Fills each total over all the rows, then writes page pageIndex (from 1) of pageSize rows as DataTable XML with its schema.
-        private static void WritePage(MemoryStream RSml, DataTable table, List<DataRow> rows, int pageSize, int pageIndex, List<clsColumnTotalOperation> totals)
+        private static void WritePage(MemoryStream msResult, DataTable table, List<DataRow> rows, int pageSize, int pageIndex, List<clsColumnTotalOperation> totals)
         {
             foreach (clsColumnTotalOperation _Total in totals ?? new List<clsColumnTotalOperation>())
             {
@@ -176,7 +176,7 @@ namespace ServiceReference1
             _Page.TableName = "DataTableResult";
             foreach (DataRow _Row in rows.Skip((pageIndex - 1) * pageSize).Take(pageSize))
                 _Page.ImportRow(_Row);
-            _Page.WriteXml(RSml, XmlWriteMode.WriteSchema);
+            _Page.WriteXml(msResult, XmlWriteMode.WriteSchema);
         }
 
         #endregion
